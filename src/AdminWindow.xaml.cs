@@ -47,9 +47,9 @@ namespace WhileAwayWpf
             userInfo.Load();
             DataContext = userInfo;
             TimeSpan remainingTime = userInfo.ReturnTime.Subtract(DateTime.Now);
-            // Only the Hours and Minutes parts are shown, so 26 h remaining shows as 2 hours. Past
-            // return times clamp to 0.
-            textBoxHours.Text = Math.Max(0, remainingTime.Hours).ToString();
+            // The whole hours left and the Minutes part are shown, so 26 h remaining shows as 26
+            // hours. Past return times clamp to 0.
+            textBoxHours.Text = Math.Max(0, (int)remainingTime.TotalHours).ToString();
             textBoxMinutes.Text = Math.Max(0, remainingTime.Minutes).ToString();
 
             messages = new AwayMessageCollection();

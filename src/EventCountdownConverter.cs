@@ -36,14 +36,14 @@ namespace WhileAwayWpf
                 if (b.Length > 0)
                     b.Append(", ");
                 b.Append(timeSpan.Hours);
-                b.Append(" hours(s)");
+                b.Append(" hour(s)");
             }
             if (timeSpan.Minutes > 0)
             {
                 if (b.Length > 0)
                     b.Append(", ");
                 b.Append(timeSpan.Minutes);
-                b.Append(" minutes(s)");
+                b.Append(" minute(s)");
             }
             if (timeSpan.Seconds > 0)
             {
