@@ -8,7 +8,7 @@ namespace WhileAwayWpf.Tests
     {
         public UserInfoTests()
         {
-            File.Delete(AppDataFolder.File("UserInfo.dat"));
+            File.Delete(new UserInfo().Filename);
         }
 
         [Fact]
@@ -58,7 +58,7 @@ namespace WhileAwayWpf.Tests
         public void MissingOrUnreadableFileKeepsTheValuesItHad(string fileContent)
         {
             if (fileContent != null)
-                File.WriteAllText(AppDataFolder.File("UserInfo.dat"), fileContent);
+                File.WriteAllText(new UserInfo().Filename, fileContent);
             UserInfo userInfo = new UserInfo();
             userInfo.Message = "Back soon";
 
