@@ -65,11 +65,14 @@ namespace WhileAwayWpf
 
         private void SaveSettings()
         {
-            // Exactly "0" and "0" means no return time. Non-numeric text makes int.Parse throw.
-            if (textBoxHours.Text == "0" && textBoxMinutes.Text == "0")
+            // An empty or non-numeric box counts as 0; 0 hours and 0 minutes means no return time.
+            int hours, minutes;
+            int.TryParse(textBoxHours.Text, out hours);
+            int.TryParse(textBoxMinutes.Text, out minutes);
+            if (hours == 0 && minutes == 0)
                 userInfo.ReturnTime = DateTime.MinValue;
             else
-                userInfo.ReturnTime = DateTime.Now.AddHours(int.Parse(textBoxHours.Text)).AddMinutes(int.Parse(textBoxMinutes.Text));
+                userInfo.ReturnTime = DateTime.Now.AddHours(hours).AddMinutes(minutes);
             userInfo.Save();
         }
 

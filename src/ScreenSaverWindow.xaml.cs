@@ -50,7 +50,12 @@ namespace WhileAwayWpf
                     {
                         if (!Directory.Exists(myPictures))
                             return;
-                        files = Directory.GetFiles(myPictures, "*.jpg", SearchOption.TopDirectoryOnly);
+                        // A folder that can't be listed shows no photos, like a missing one.
+                        try
+                        {
+                            files = Directory.GetFiles(myPictures, "*.jpg", SearchOption.TopDirectoryOnly);
+                        }
+                        catch { return; }
                         this.Dispatcher.BeginInvoke((Action)delegate { SetBackgroundImageRandom(); });
                     });
             }
@@ -83,8 +88,14 @@ namespace WhileAwayWpf
 
         private void SetBackgroundImage(string filename)
         {
-            MyImage.Source = new BitmapImage(new Uri(filename));
-            (MyImage.Source as BitmapImage).DownloadFailed += new EventHandler<ExceptionEventArgs>(ScreenSaverWindow_DownloadFailed);
+            // A local file is decoded at once, so an unreadable one throws here rather than raising
+            // DownloadFailed: the last photo stays, and the next is picked when the zoom ends.
+            try
+            {
+                MyImage.Source = new BitmapImage(new Uri(filename));
+                (MyImage.Source as BitmapImage).DownloadFailed += new EventHandler<ExceptionEventArgs>(ScreenSaverWindow_DownloadFailed);
+            }
+            catch {}
             // Begin restarts from the From values, so each photo starts at scale 1 and angle -3.
             zoomStoryBoard.Begin(MyImage);
         }

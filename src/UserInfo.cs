@@ -113,6 +113,8 @@ namespace WhileAwayWpf
                     PhotosEnabled = userInfo.PhotosEnabled;
                     ReturnTime = userInfo.ReturnTime;
                     UserName = userInfo.UserName;
+                    LateMessage = userInfo.LateMessage;
+                    NoReturnTimeMessage = userInfo.NoReturnTimeMessage;
                 }
             }
             catch {}

@@ -21,6 +21,8 @@ namespace WhileAwayWpf.Tests
             settings.PhotoLocation = "/photos/holiday";
             settings.PhotosEnabled = true;
             settings.ReturnTime = returnTime;
+            settings.LateMessage = "Running late";
+            settings.NoReturnTimeMessage = "Not sure";
             settings.Save();
 
             UserInfo screensaver = new UserInfo();
@@ -31,6 +33,8 @@ namespace WhileAwayWpf.Tests
             Assert.Equal("/photos/holiday", screensaver.PhotoLocation);
             Assert.True(screensaver.PhotosEnabled);
             Assert.Equal(returnTime, screensaver.ReturnTime);
+            Assert.Equal("Running late", screensaver.LateMessage);
+            Assert.Equal("Not sure", screensaver.NoReturnTimeMessage);
         }
 
         [Fact]
