@@ -19,7 +19,7 @@ namespace WhileAwayWpf
         public static void ActivateScreensaver()
         {
             IntPtr hWnd = GetDesktopWindow();
-            long r = SendMessage(hWnd, WM_SYSCOMMAND, SC_SCREENSAVE, 0);
+            SendMessage(hWnd, WM_SYSCOMMAND, SC_SCREENSAVE, 0);
         }
     }
 }
