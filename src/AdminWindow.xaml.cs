@@ -32,10 +32,10 @@ namespace WhileAwayWpf
             while(settingsEvent.WaitOne())
             {
                 // LoadSettings touches controls, so it must run on the UI thread.
-                this.Dispatcher.Invoke((Action) (()=>
+                this.Dispatcher.Invoke(()=>
                     {
                         LoadSettings();
-                    }));
+                    });
             }
         }
 
