@@ -27,7 +27,7 @@ namespace WhileAwayWpf
             listBoxMessages.ItemsSource = messages;
             glowStoryboardMessage = (Storyboard)this.Resources["GlowStoryboardMessage"];
             glowStoryboardName = (Storyboard)this.Resources["GlowStoryboardName"];
-            stackPanel1.DataContext = currentMessage;
+            currentMessagePanel.DataContext = currentMessage;
         }
 
         public AwayMessageCollection Messages
@@ -78,7 +78,7 @@ namespace WhileAwayWpf
             // The collection holds the saved object, so a new one keeps the bound text boxes from
             // editing it.
             currentMessage = new AwayMessage();
-            stackPanel1.DataContext = currentMessage;
+            currentMessagePanel.DataContext = currentMessage;
         }
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
