@@ -45,7 +45,7 @@ namespace WhileAwayWpf
             {
                 string myPictures = userInfo.PhotoLocation;
                 // Listing the folder runs off the UI thread. The result comes back through
-                // BeginInvoke because MyImage must be set on the UI thread.
+                // BeginInvoke because PhotoImage must be set on the UI thread.
                 ThreadPool.QueueUserWorkItem(o =>
                     {
                         if (!Directory.Exists(myPictures))
@@ -92,12 +92,12 @@ namespace WhileAwayWpf
             // DownloadFailed: the last photo stays, and the next is picked when the zoom ends.
             try
             {
-                MyImage.Source = new BitmapImage(new Uri(filename));
-                (MyImage.Source as BitmapImage).DownloadFailed += new EventHandler<ExceptionEventArgs>(ScreenSaverWindow_DownloadFailed);
+                PhotoImage.Source = new BitmapImage(new Uri(filename));
+                (PhotoImage.Source as BitmapImage).DownloadFailed += new EventHandler<ExceptionEventArgs>(ScreenSaverWindow_DownloadFailed);
             }
             catch {}
             // Begin restarts from the From values, so each photo starts at scale 1 and angle -3.
-            zoomStoryBoard.Begin(MyImage);
+            zoomStoryBoard.Begin(PhotoImage);
         }
 
         private void ScreenSaverWindow_DownloadFailed(object sender, ExceptionEventArgs e)
