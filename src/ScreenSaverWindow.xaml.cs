@@ -43,17 +43,17 @@ namespace WhileAwayWpf
 
             if (userInfo.PhotosEnabled)
             {
-                string myPictures = userInfo.PhotoLocation;
+                string photoFolder = userInfo.PhotoLocation;
                 // Listing the folder runs off the UI thread. The result comes back through
                 // BeginInvoke because PhotoImage must be set on the UI thread.
                 ThreadPool.QueueUserWorkItem(o =>
                     {
-                        if (!Directory.Exists(myPictures))
+                        if (!Directory.Exists(photoFolder))
                             return;
                         // A folder that can't be listed shows no photos, like a missing one.
                         try
                         {
-                            files = Directory.GetFiles(myPictures, "*.jpg", SearchOption.TopDirectoryOnly);
+                            files = Directory.GetFiles(photoFolder, "*.jpg", SearchOption.TopDirectoryOnly);
                         }
                         catch { return; }
                         this.Dispatcher.BeginInvoke((Action)delegate { SetBackgroundImageRandom(); });
